@@ -62,11 +62,12 @@ namespace Common
                 });
                 StringBuilder ipconfigResponse = new StringBuilder();
                 // ReadToEnd blocks until the child closes stdout, so the loop body normally runs
-                // once; an empty result means the process exited before anything was read.
-                while (!networkProcess.HasExited)
+                // once; it runs at least once, so output left in the pipe after exit is still read.
+                do
                 {
                     ipconfigResponse.Append(networkProcess.StandardOutput.ReadToEnd());
                 }
+                while (!networkProcess.HasExited);
                 networkProcess.Close();
                 return ipconfigResponse.ToString();
             }
@@ -95,10 +96,11 @@ namespace Common
                     Arguments = "/C netsh wlan show interface" + showNetworks
                 });
                 StringBuilder wirelessResponse = new StringBuilder();
-                while (!networkProcess.HasExited)
+                do
                 {
                     wirelessResponse.Append(networkProcess.StandardOutput.ReadToEnd());
                 }
+                while (!networkProcess.HasExited);
                 networkProcess.Close();
                 return wirelessResponse.ToString();
             }
