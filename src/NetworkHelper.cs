@@ -25,7 +25,7 @@ namespace Common
                 {
                     if (IPAddress.IsLoopback(hostIP))
                     {
-                        return true; ;
+                        return true;
                     }
                     // A host resolving to several addresses is local if any one of them matches an
                     // address of this machine's name.
